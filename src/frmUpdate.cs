@@ -69,8 +69,10 @@ namespace StreamTest
             dataGridView1.DataSource = dturl;
         }
 
+        public bool admin = false;
         private void frmUpdate_Load(object sender, EventArgs e)
         {
+            btupdate.Visible = btdelete.Visible = btaddchannel.Visible = admin;
             loadtable();
             backgroundWorker1.RunWorkerAsync();
         }
@@ -170,6 +172,7 @@ namespace StreamTest
 
         private void btdelete_Click(object sender, EventArgs e)
         {
+            dataGridView1.EndEdit();
             DialogResult dr = MessageBox.Show("Are you want to delete this record", "Configurator URL Tester", MessageBoxButtons.YesNo);
             if (dr == DialogResult.Yes)
             {
@@ -180,7 +183,7 @@ namespace StreamTest
                 {
                     module.NonQuery("delete from URLMast where id=" + chid);
                 }
-                dataGridView1.Rows.RemoveAt(R.Index);
+                ((DataRowView)R.DataBoundItem).Delete();
             }
             MessageBox.Show("Record Deleted Successfully !!!", "Configurator URL Tester", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
