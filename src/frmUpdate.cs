@@ -66,6 +66,8 @@ namespace StreamTest
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, "Configurator URL Tester", MessageBoxButtons.OK, MessageBoxIcon.Error);
             dataGridView1.DataSource = dturl;
         }
 
@@ -142,6 +144,7 @@ namespace StreamTest
                 }
                 catch (Exception ex)
                 {
+                    throw;
                 }
                
             }
@@ -161,6 +164,11 @@ namespace StreamTest
         private static int chid = 0;
         private void backgroundWorker2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Configurator URL Tester", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             MessageBox.Show("Data updated.", "Configurator URL Tester", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
@@ -222,13 +230,16 @@ namespace StreamTest
                     strRet = (tmp.GetValue(null) as string).ToLower().Replace("\"", "");
                     if (!strRet.EndsWith("exe"))
                         strRet = strRet.Substring(0, strRet.LastIndexOf(".exe") + 4);
-
-                    tmp.Close();
                 }
             }
             catch
             {
                 return string.Empty;
+            }
+            finally
+            {
+                if (tmp != null)
+                    tmp.Close();
             }
 
             return strRet;

@@ -128,6 +128,14 @@ namespace StreamTest.Tests
             module.NonQuery("insert into URLMast (URLName, URL) values ('Second', 'http://second.example/')");
         }
 
+        // Runs act while the table can't be reached, so that every statement on it fails.
+        static void WithoutTable(Action act)
+        {
+            module.NonQuery("alter table URLMast rename to URLGone");
+            try { act(); }
+            finally { module.NonQuery("alter table URLGone rename to URLMast"); }
+        }
+
         [Fact]
         public void Start_OpensTheListInsideTheMainWindow()
         {
@@ -135,7 +143,7 @@ namespace StreamTest.Tests
         }
 
         [Fact]
-        public void List_ShowsEveryRowOfTheTable()
+        public void List_ShowsEveryRowOfTheTable_OrTellsWhyNot()
         {
             Seed();
             Start(main =>
@@ -144,6 +152,12 @@ namespace StreamTest.Tests
                 Assert.Equal(new[] { "First", "Second" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value.ToString()));
                 Assert.Equal(100, Get<ProgressBar>(grid.FindForm(), "progressBar1").Value);
                 Assert.False(Get<Button>(grid.FindForm(), "btupdate").Visible);
+
+                WithoutTable(() => Assert.Contains("no such table", Answer(() =>
+                {
+                    Click(grid.FindForm(), "btExit");
+                    Click(Child<frmpass>(main), "btback");
+                }, "OK")[0]));
             });
         }
 
@@ -210,7 +224,7 @@ namespace StreamTest.Tests
         }
 
         [Fact]
-        public void Update_WritesEditedCellsBack()
+        public void Update_WritesEditedCellsBack_OrTellsWhyNot()
         {
             Seed();
             Start(main =>
@@ -220,6 +234,8 @@ namespace StreamTest.Tests
                 grid.Rows[1].Cells[1].Value = "Second's name";
                 Assert.Equal(new[] { "Are you want to update the record", "Data updated." }, Answer(() => Click(grid.FindForm(), "btupdate"), "Yes", "OK"));
                 Assert.Equal(new[] { "First", "Second's name" }, Table().Rows.Cast<DataRow>().Select(r => r[0]));
+
+                WithoutTable(() => Assert.Contains("no such table", Answer(() => Click(grid.FindForm(), "btupdate"), "Yes", "OK")[1]));
             });
         }
 
