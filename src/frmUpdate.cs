@@ -15,7 +15,7 @@ namespace StreamTest
         private ProgressBar progressBar1;
         private Label label1;
         private DataGridView dataGridView1;
-        private Button btExit;
+        private Button btAdmin;
         private BackgroundWorker backgroundWorker2;
         private Button btaddchannel;
         private Button btdelete;
@@ -115,7 +115,7 @@ namespace StreamTest
             }
         }
 
-        private void btExit_Click(object sender, EventArgs e)
+        private void btAdmin_Click(object sender, EventArgs e)
         {
             (new frmpass() {MdiParent = this.ParentForm}).Show();
             this.Close();
@@ -273,7 +273,7 @@ namespace StreamTest
             this.progressBar1 = new ProgressBar();
             this.label1 = new Label();
             this.dataGridView1 = new DataGridView();
-            this.btExit = new Button();
+            this.btAdmin = new Button();
             this.backgroundWorker2 = new BackgroundWorker();
             this.backgroundWorker1 = new BackgroundWorker();
             this.backgroundWorker3 = new BackgroundWorker();
@@ -289,7 +289,7 @@ namespace StreamTest
             this.grItem.Controls.Add(this.progressBar1);
             this.grItem.Controls.Add(this.label1);
             this.grItem.Controls.Add(this.dataGridView1);
-            this.grItem.Controls.Add(this.btExit);
+            this.grItem.Controls.Add(this.btAdmin);
             this.grItem.Location = new Point(29, 37);
             this.grItem.Name = "grItem";
             this.grItem.Size = new Size(735, 572);
@@ -376,19 +376,19 @@ namespace StreamTest
             this.dataGridView1.CellEnter += new DataGridViewCellEventHandler(this.dataGridView1_CellEnter);
             this.dataGridView1.MouseClick += new MouseEventHandler(this.dataGridView1_MouseClick);
             // 
-            // btExit
+            // btAdmin
             // 
-            this.btExit.BackColor = Color.DodgerBlue;
-            this.btExit.Cursor = Cursors.Hand;
-            this.btExit.Font = new Font("Tahoma", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
-            this.btExit.ForeColor = Color.White;
-            this.btExit.Location = new Point(640, 515);
-            this.btExit.Name = "btExit";
-            this.btExit.Size = new Size(73, 30);
-            this.btExit.TabIndex = 140;
-            this.btExit.Text = "Admin";
-            this.btExit.UseVisualStyleBackColor = false;
-            this.btExit.Click += new EventHandler(this.btExit_Click);
+            this.btAdmin.BackColor = Color.DodgerBlue;
+            this.btAdmin.Cursor = Cursors.Hand;
+            this.btAdmin.Font = new Font("Tahoma", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+            this.btAdmin.ForeColor = Color.White;
+            this.btAdmin.Location = new Point(640, 515);
+            this.btAdmin.Name = "btAdmin";
+            this.btAdmin.Size = new Size(73, 30);
+            this.btAdmin.TabIndex = 140;
+            this.btAdmin.Text = "Admin";
+            this.btAdmin.UseVisualStyleBackColor = false;
+            this.btAdmin.Click += new EventHandler(this.btAdmin_Click);
             // 
             // backgroundWorker2
             // 

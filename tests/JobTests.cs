@@ -111,7 +111,7 @@ namespace StreamTest.Tests
 
         static void SignIn(Form main, string password)
         {
-            Click(Child<frmUpdate>(main), "btExit");
+            Click(Child<frmUpdate>(main), "btAdmin");
             Get<TextBox>(Child<frmpass>(main), "txtpass").Text = password;
             Click(Child<frmpass>(main), "btlogin");
         }
@@ -155,7 +155,7 @@ namespace StreamTest.Tests
 
                 WithoutTable(() => Assert.Contains("no such table", Answer(() =>
                 {
-                    Click(grid.FindForm(), "btExit");
+                    Click(grid.FindForm(), "btAdmin");
                     Click(Child<frmpass>(main), "btback");
                 }, "OK")[0]));
             });
