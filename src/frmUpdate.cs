@@ -142,7 +142,7 @@ namespace StreamTest
                         module.NonQuery("Update urlmast set URLName='" + dataGridView1.Rows[i].Cells[1].Value.ToString().Replace("'", "''") + "',URL='" + dataGridView1.Rows[i].Cells[2].Value.ToString().Replace("'", "''") + "' where id=" + dataGridView1.Rows[i].Cells[0].Value.ToString() + "");
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     throw;
                 }
